@@ -520,6 +520,8 @@ namespace DMV
                                 timerBarPool.Remove(testTimer);
                                 testTimer = null;
                                 min = 3;
+                                sec = 0;
+                                newSec = "00";
                                 masina1.Delete();
                                 masina2.Delete();
                                 masina3.Delete();
