@@ -507,6 +507,7 @@ namespace DMV
                             if (!Game.Player.Character.IsInVehicle(dmvvehicle))
                             {
                                 UI.ShowSubtitle("~r~Get back in the car !~r~", 100);
+                                timer = Game.GameTime;
                             }
 
                             // stop daca a lovit ceva

@@ -150,7 +150,9 @@ public class DMVTests
         Assert.Contains(StartDrivingTest(), line => line.EndsWith(" 3:00"));
         Assert.Contains(Run(11), line => line.EndsWith(" 2:59"));
         Host.Leave();
-        Assert.Contains("subtitle: ~r~Get back in the car !~r~", Run(1));
+        List<string> away = Run(30);
+        Assert.Contains("subtitle: ~r~Get back in the car !~r~", away);
+        Assert.DoesNotContain(away, line => line.EndsWith(" 2:58"));
         Host.Enter();
 
         Assert.Contains(Run(2000), line => line.Contains("you have passed the driving test"));
